@@ -14,17 +14,17 @@ namespace PokeSharpDex
         /// <summary>
         /// Creates an instance of the PKMN! View Model
         /// </summary>
-        PokeViewModel icsvm = new PokeViewModel();
+        PokeViewModel pokeViewModel = new PokeViewModel();
 
         /// <summary>
         /// Setup of the Window and filling Default pokemon data and the links
         /// </summary>
         public MainWindow()
         {
-            DataContext = icsvm;
+            DataContext = pokeViewModel;
             InitializeComponent();
-            icsvm.FillLists();
-            icsvm.FillLinks();
+            pokeViewModel.FillLists();
+            pokeViewModel.FillLinks();
         }
 
         /// <summary>
@@ -52,8 +52,8 @@ namespace PokeSharpDex
         private void Region_Click(object sender, RoutedEventArgs e)
         {
             var pressedValue = (sender as System.Windows.Controls.Button);
-            icsvm.FillData(pressedValue.Content.ToString());
-            title.Text = icsvm.SetTitle();
+            pokeViewModel.FillData(pressedValue.Content.ToString());
+            title.Text = pokeViewModel.SetTitle();
             this.startView.Visibility = Visibility.Hidden;
             this.pokeView.Visibility = Visibility.Visible;
             this.linkView.Visibility = Visibility.Hidden;
@@ -94,12 +94,12 @@ namespace PokeSharpDex
         /// <param name="e"></param>
         private void AddLink_Click(object sender, RoutedEventArgs e)
         {
-            icsvm.AddLink();
+            pokeViewModel.AddLink();
         }
 
         private void RemoveLink_Click(object sender, RoutedEventArgs e)
         {
-            icsvm.RemoveLink();
+            pokeViewModel.RemoveLink();
         }
         #endregion
     }

@@ -40,79 +40,79 @@ namespace PokeSharpDex.Tests
         {
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
             Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
-            var icsvm = new PokeViewModel();
-            icsvm.FillLists();
-            icsvm.FillLinks();
-            return icsvm;
+            var pokeViewModel = new PokeViewModel();
+            pokeViewModel.FillLists();
+            pokeViewModel.FillLinks();
+            return pokeViewModel;
         }
 
         // As Region_Click does with the button's text.
-        private static string Click(PokeViewModel icsvm, string region)
+        private static string Click(PokeViewModel pokeViewModel, string region)
         {
-            icsvm.FillData(region);
-            return icsvm.SetTitle();
+            pokeViewModel.FillData(region);
+            return pokeViewModel.SetTitle();
         }
 
         [Fact]
         public void DexListsItsMembersInDexOrderWithEnglishNameFirst()
         {
-            var icsvm = Start("en-US");
+            var pokeViewModel = Start("en-US");
 
-            Assert.Equal("Hoenn Dex", Click(icsvm, Resources.hoennDex));
-            Assert.Equal(47, icsvm.pokeDisplay.Count);
-            Assert.Equal(new[] { 63, 64, 65 }, icsvm.pokeDisplay.Take(3).Select(p => p.PokemonNumber));
-            Assert.Equal("Alakazam", icsvm.pokeDisplay[2].PokemonNameFirst);
-            Assert.Equal("Simsala", icsvm.pokeDisplay[2].PokemonNameSecond);
-            Assert.Equal("Resources\\PokemonPictures\\65.png", icsvm.pokeDisplay[2].PokemonImage);
+            Assert.Equal("Hoenn Dex", Click(pokeViewModel, Resources.hoennDex));
+            Assert.Equal(47, pokeViewModel.pokeDisplay.Count);
+            Assert.Equal(new[] { 63, 64, 65 }, pokeViewModel.pokeDisplay.Take(3).Select(p => p.PokemonNumber));
+            Assert.Equal("Alakazam", pokeViewModel.pokeDisplay[2].PokemonNameFirst);
+            Assert.Equal("Simsala", pokeViewModel.pokeDisplay[2].PokemonNameSecond);
+            Assert.Equal("Resources\\PokemonPictures\\65.png", pokeViewModel.pokeDisplay[2].PokemonImage);
         }
 
         [Fact]
         public void DexUnderGermanListsGermanNameFirst()
         {
-            var icsvm = Start("de-DE");
+            var pokeViewModel = Start("de-DE");
 
-            Click(icsvm, Resources.johtoDex);
-            Assert.Equal("Taubsi", icsvm.pokeDisplay[0].PokemonNameFirst);
-            Assert.Equal("Pidgey", icsvm.pokeDisplay[0].PokemonNameSecond);
+            Click(pokeViewModel, Resources.johtoDex);
+            Assert.Equal("Taubsi", pokeViewModel.pokeDisplay[0].PokemonNameFirst);
+            Assert.Equal("Pidgey", pokeViewModel.pokeDisplay[0].PokemonNameSecond);
         }
 
         [Fact]
         public void SecondClickListsOnlyNotCaughtAndThirdListsAll()
         {
             File.WriteAllText(listFile, File.ReadAllText(listFile).Replace("Bisasam\tFalse", "Bisasam\tTrue"));
-            var icsvm = Start("en-US");
+            var pokeViewModel = Start("en-US");
 
-            Assert.Equal("Kanto Dex", Click(icsvm, Resources.kantoDex));
-            Assert.Equal(151, icsvm.pokeDisplay.Count);
-            Assert.Equal("Kanto Dex - not caught only", Click(icsvm, Resources.kantoDex));
-            Assert.Equal(150, icsvm.pokeDisplay.Count);
-            Assert.DoesNotContain(icsvm.pokeDisplay, p => p.PokemonCaught);
-            Assert.Equal("Kanto Dex", Click(icsvm, Resources.kantoDex));
-            Assert.Equal(151, icsvm.pokeDisplay.Count);
+            Assert.Equal("Kanto Dex", Click(pokeViewModel, Resources.kantoDex));
+            Assert.Equal(151, pokeViewModel.pokeDisplay.Count);
+            Assert.Equal("Kanto Dex - not caught only", Click(pokeViewModel, Resources.kantoDex));
+            Assert.Equal(150, pokeViewModel.pokeDisplay.Count);
+            Assert.DoesNotContain(pokeViewModel.pokeDisplay, p => p.PokemonCaught);
+            Assert.Equal("Kanto Dex", Click(pokeViewModel, Resources.kantoDex));
+            Assert.Equal(151, pokeViewModel.pokeDisplay.Count);
         }
 
         [Fact]
         public void CheckingAPokemonWritesTrueIntoItsLineAndReloads()
         {
-            var icsvm = Start("en-US");
-            Click(icsvm, Resources.johtoDex);
-            var pidgey = icsvm.pokeDisplay[0];
+            var pokeViewModel = Start("en-US");
+            Click(pokeViewModel, Resources.johtoDex);
+            var pidgey = pokeViewModel.pokeDisplay[0];
 
             pidgey.PokemonCaught = true;                          // as the check box's binding does before its command
-            icsvm.pokemonChecked.Execute(pidgey);
+            pokeViewModel.pokemonChecked.Execute(pidgey);
 
             string[] lines = File.ReadAllLines(listFile);
             Assert.Equal(151, lines.Length);
             Assert.Equal("16\t16\t10\t0\t0\t0\t17\t0\t0\tPidgey\tTaubsi\tTrue", lines[15]);
-            Assert.Equal(new[] { 16 }, icsvm.pokemonInformation.Where(o => o.caught).Select(o => o.nationalDex));
+            Assert.Equal(new[] { 16 }, pokeViewModel.pokemonInformation.Where(o => o.caught).Select(o => o.nationalDex));
         }
 
         [Fact]
         public void FillLinksListsTheLinksAndSkipsBlankLines()
         {
-            var icsvm = Start("en-US");
+            var pokeViewModel = Start("en-US");
 
-            Assert.Equal(new[] { "http://bulbapedia.bulbagarden.net", "http://www.serebii.net" }, icsvm.pokeLink.Select(l => l.pokemonLink));
+            Assert.Equal(new[] { "http://bulbapedia.bulbagarden.net", "http://www.serebii.net" }, pokeViewModel.pokeLink.Select(l => l.pokemonLink));
         }
     }
 }
