@@ -34,8 +34,8 @@ namespace PokeSharpDex
         /// <param name="e"></param>
         private void Home_Click(object sender, RoutedEventArgs e)
         {
-            var pressedValue = (sender as System.Windows.Controls.Button);
-            title.Text = pressedValue.Content.ToString();
+            var pressedButton = (sender as System.Windows.Controls.Button);
+            title.Text = pressedButton.Content.ToString();
             this.startView.Visibility = Visibility.Visible;
             this.pokeView.Visibility = Visibility.Hidden;
             this.linkView.Visibility = Visibility.Hidden;
@@ -51,8 +51,8 @@ namespace PokeSharpDex
         /// <param name="e"></param>
         private void Region_Click(object sender, RoutedEventArgs e)
         {
-            var pressedValue = (sender as System.Windows.Controls.Button);
-            pokeViewModel.FillData(pressedValue.Content.ToString());
+            var pressedButton = (sender as System.Windows.Controls.Button);
+            pokeViewModel.FillData(pressedButton.Content.ToString());
             title.Text = pokeViewModel.SetTitle();
             this.startView.Visibility = Visibility.Hidden;
             this.pokeView.Visibility = Visibility.Visible;
@@ -67,8 +67,8 @@ namespace PokeSharpDex
         /// <param name="e"></param>
         private void Links_Click(object sender, RoutedEventArgs e)
         {
-            var pressedValue = (sender as System.Windows.Controls.Button);
-            title.Text = pressedValue.Content.ToString();
+            var pressedButton = (sender as System.Windows.Controls.Button);
+            title.Text = pressedButton.Content.ToString();
             this.startView.Visibility = Visibility.Hidden;
             this.pokeView.Visibility = Visibility.Hidden;
             this.linkView.Visibility = Visibility.Visible;

@@ -66,10 +66,10 @@ namespace PokeSharpDex
             pokemonInformation.Clear();                                                                  // Mit jedem Klick Liste leeren und ...
             string[] readInformation = File.ReadAllLines("Resources\\PokemonTextfiles\\pokemonList.txt");// Txt-Datei einlesen und
 
-            foreach(string compleat in readInformation)                          // die read Informationen in die
+            foreach(string line in readInformation)                              // die read Informationen in die
             {                                                                     // pokemonInformation schreiben.
                 char[] delimiterChars = { '\t' };
-                string[] splittedInformation = compleat.Split(delimiterChars, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] splittedInformation = line.Split(delimiterChars, System.StringSplitOptions.RemoveEmptyEntries);
 
                 pokemonInformation.Add(new PokeInformation()
                                 {
