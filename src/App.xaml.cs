@@ -5,7 +5,7 @@ using System.Threading;
 namespace PokeSharpDex
 {
     /// <summary>
-    /// Logica di interazione per App.xaml
+    /// Interaction logic for App.xaml
     /// </summary>
     public partial class App : System.Windows.Application
     {

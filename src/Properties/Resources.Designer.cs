@@ -178,7 +178,7 @@ namespace PokeSharpDex.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A pokemon has been caught! Thanks for keeping track!.
+        ///   Looks up a localized string similar to  - not caught only.
         /// </summary>
         public static string notCaught {
             get {
